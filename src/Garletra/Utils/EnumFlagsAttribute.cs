@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Garletra.Utils
+{
+    /// <summary>
+    /// A simple attribute class for storing the multiple enum flags attribute.
+    /// </summary>
+    public class EnumFlagsAttribute : PropertyAttribute
+    {
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A product that can be restored as well as purchased.
+/// </summary>
+public interface IRestorable : IIAPProduct
+{
+    void Restore();
+}
