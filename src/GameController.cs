@@ -60,25 +60,25 @@ public class GameController : MonoBehaviour {
 
     static CharacterEnemyShop.Characters characterSelected = CharacterEnemyShop.Characters.Farmer;
     /// <summary>
-    /// A stored None means "random": the getter picks a random unlocked character once and keeps it
+    /// A stored Random means "random": the getter picks a random unlocked character once and keeps it
     /// for the rest of the session.
     /// </summary>
     public static CharacterEnemyShop.Characters CharacterSelected
     {
         get
         {
-            if(characterSelected == CharacterEnemyShop.Characters.None)
+            if(characterSelected == CharacterEnemyShop.Characters.Random)
             {
                 CharacterEnemyShop.Characters character;
                 do
                 {
                     // Random.Range with int bounds excludes the upper bound, so this covers every
                     // enum value only if the enum values are 0..Count-1 with no gaps. The loop
-                    // never ends if no non-None character is unlocked.
+                    // never ends if no non-Random character is unlocked.
                     int _num = UnityEngine.Random.Range(0, Enum.GetValues(typeof(CharacterEnemyShop.Characters)).Length);
                     character = (CharacterEnemyShop.Characters)_num;
                 }
-                while (character == CharacterEnemyShop.Characters.None || !SaveController.IsCharacterUnlocked(character.ToString()));
+                while (character == CharacterEnemyShop.Characters.Random || !SaveController.IsCharacterUnlocked(character.ToString()));
                 characterSelected = character;
             }
             return characterSelected;
@@ -86,8 +86,8 @@ public class GameController : MonoBehaviour {
         set
         {
             // Picks the random character at assignment time, so listeners of OnCharacterSelected
-            // see a concrete character, never None.
-            if(value == CharacterEnemyShop.Characters.None)
+            // see a concrete character, never Random.
+            if(value == CharacterEnemyShop.Characters.Random)
             {
                 CharacterEnemyShop.Characters character;
                 do
@@ -95,7 +95,7 @@ public class GameController : MonoBehaviour {
                     int _num = UnityEngine.Random.Range(0, Enum.GetValues(typeof(CharacterEnemyShop.Characters)).Length);
                     character = (CharacterEnemyShop.Characters)_num;
                 }
-                while (character == CharacterEnemyShop.Characters.None || !SaveController.IsCharacterUnlocked(character.ToString()));
+                while (character == CharacterEnemyShop.Characters.Random || !SaveController.IsCharacterUnlocked(character.ToString()));
                 characterSelected = character;
             }
             else {
@@ -118,7 +118,7 @@ public class GameController : MonoBehaviour {
         {
             // Checks unlock state by enum name with the same key scheme as characters, so enemy
             // names must not collide with character names.
-            if (value == CharacterEnemyShop.Enemy.None)
+            if (value == CharacterEnemyShop.Enemy.Random)
             {
                 CharacterEnemyShop.Enemy character;
                 do
@@ -126,7 +126,7 @@ public class GameController : MonoBehaviour {
                     int _num = UnityEngine.Random.Range(0, Enum.GetValues(typeof(CharacterEnemyShop.Enemy)).Length);
                     character = (CharacterEnemyShop.Enemy)_num;
                 }
-                while (character == CharacterEnemyShop.Enemy.None || !SaveController.IsCharacterUnlocked(character.ToString()));
+                while (character == CharacterEnemyShop.Enemy.Random || !SaveController.IsCharacterUnlocked(character.ToString()));
                 enemySelected = character;
             }
             else {
@@ -358,7 +358,7 @@ public class GameController : MonoBehaviour {
             OnGameStarted();
         }
         
-        // Logs the saved selection, which can be None while the in-game selection is a random
+        // Logs the saved selection, which can be Random while the in-game selection is a random
         // pick.
         Parameter[] parameters = new Parameter[] {
             new Parameter("character_selected", SaveController.CharacterSelected.ToString()),

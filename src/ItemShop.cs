@@ -307,7 +307,7 @@ public class ItemShop : MonoBehaviour {
     protected void PurchaseStateChanged(IAPState state, string msg) {
         // Shows a blank "Processing" popup while the store works. Failure and cancel are both
         // reported as failed.
-        if (state == IAPState.Purchasing) Popup.ShowBlank("Processing");
+        if (state == IAPState.Processing) Popup.ShowBlank("Processing");
         else if (state == IAPState.Failed || state == IAPState.Cancelled) {
             // Show popup
             Popup.ShowOK("Purchase Failed: " + msg);

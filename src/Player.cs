@@ -27,7 +27,7 @@ public class Player : MonoBehaviour
     public float vel = 2;
     public bool alwaysFullVel = true;
     /// <summary>
-    /// Never assigned in this class, so Velocity equals vel here.
+    /// Speed bonus of a Twitter pet in the scene, taken in Start; 0 without one.
     /// </summary>
     private float twitterVel = 0f;
 
@@ -93,6 +93,11 @@ public class Player : MonoBehaviour
         waypoint = Vector3.zero;
         myTransform = GetComponent<Transform>();
         myRigidbody = GetComponent<Rigidbody2D>();
+        Twitter twitter = FindObjectOfType<Twitter>();
+        if (twitter != null)
+        {
+            twitterVel = twitter.bonusVel;
+        }
         GameController.OnGameOver += OnGameOver;
         GameController.OnGameStarting += OnGameStarting;
     } 

@@ -5,7 +5,7 @@ using System;
 /// This class is a Singleton derived from MonoBehaviour
 /// Controls all the sounds of the app
 /// </summary>
-public class SoundController : Singleton<SoundController>
+public class SoundController : Garletra.Utils.SceneSingleton<SoundController>
 {
 	// DICTIONARIES //
 	[Header("MUSIC")]

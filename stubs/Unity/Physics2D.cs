@@ -1,0 +1,34 @@
+// Stand-in for Unity's 2D physics (not Unity's code): bodies move by their velocity each step;
+// overlapping boxes send the collision and trigger messages (see Engine.PhysicsStep). No
+// collision response.
+namespace UnityEngine
+{
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+        public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = new Vector2(1, 1);
+
+        internal bool Overlaps(BoxCollider2D other)
+        {
+            Vector3 a = transform.position, b = other.transform.position;
+            return Mathf.Abs(a.x - b.x) < (size.x + other.size.x) / 2 && Mathf.Abs(a.y - b.y) < (size.y + other.size.y) / 2;
+        }
+    }
+
+    public class Collision2D
+    {
+        public Collision2D(Collider2D other) { collider = other; }
+        public Collider2D collider { get; private set; }
+        public GameObject gameObject { get { return collider.gameObject; } }
+    }
+}
