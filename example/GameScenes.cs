@@ -89,11 +89,12 @@ public static class GameScenes
 
         // The HUD, the joystick and the title.
         GameObject logo = Ui("logo", ui, 540, 960, 1080, 1920);
-        Label("title", logo.transform, 540, 1500, "Tap to play");
+        Label("title", logo.transform, 540, 1650, "Game Logo");
         var hud = Get<HUDController>(Make("hud controller", ui, Vector3.zero, typeof(HUDController)));
         hud.hudObject = Ui("hud", ui, 540, 1800, 1080, 200);
         hud.hudObject.SetActive(false);
-        hud.hand = Label("hand", ui, 540, 700, "tap here").gameObject;
+        hud.hand = Ui("hand", ui, 540, 700, 400, 100);
+        Label("tap to play", hud.hand.transform, 540, 700, "Tap to play");
         hud.secondLabel = Label("seconds", hud.hudObject.transform, 480, 1850);
         hud.milisecondLabel = Label("hundredths", hud.hudObject.transform, 600, 1850);
         hud.highScoreLabel = Label("high score", hud.hudObject.transform, 200, 1850);
@@ -129,7 +130,7 @@ public static class GameScenes
         Button("app store", menu.transform, 300, 250, web.OpenIOS);
         Button("google play", menu.transform, 780, 250, web.OpenAndroid);
         Label("version", menu.transform, 900, 100).gameObject.AddComponent<VersionControl>();
-        Button("shop", logo.transform, 540, 300, shop.OpenCharacterShop);
+        Button("shop", hud.hand.transform, 540, 300, shop.OpenCharacterShop);
         Shop(shop, ui, logo, game);
         PopupPanel(ui);
     }
@@ -161,7 +162,9 @@ public static class GameScenes
         enemy.size = size;
         enemy.enemiesAnimations = Assets<SkeletonDataAsset>(typeof(CharacterEnemyShop.Enemy));
         enemy.dropPosition = Make("drop", go.transform, new Vector3(0, -0.3f)).transform;
-        Make("enemy skeleton", go.transform, Vector3.zero, typeof(SkeletonAnimation));
+        var skeleton = Make("enemy skeleton", go.transform, Vector3.zero, typeof(SkeletonAnimation)).GetComponent<SkeletonAnimation>();
+        skeleton.loop = true;
+        skeleton.AnimationName = "walk";
         return go;
     }
 

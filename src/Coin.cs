@@ -5,18 +5,8 @@ using UnityEngine;
 /// </summary>
 public class Coin : MonoBehaviour
 {
-    private bool isCollected;
-
-    /// <summary>
-    /// Counts once even if several player colliders touch the egg before it is destroyed.
-    /// </summary>
     public void Collect()
     {
-        if (isCollected)
-        {
-            return;
-        }
-        isCollected = true;
         GameController.Coins++;
         GameController.CoinsThisRun++;
         SaveController.EggsCollected++;

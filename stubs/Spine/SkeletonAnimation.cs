@@ -34,8 +34,12 @@ namespace Spine.Unity
             }
         }
 
+        public bool loop;
+        private string m_StartingAnimation;
+
         /// <summary>
-        /// Name of the animation playing on track 0, or null.
+        /// Name of the animation playing on track 0, or null. Set, as in the inspector, it is the
+        /// starting animation, played with loop from Initialize on.
         /// </summary>
         public string AnimationName
         {
@@ -43,6 +47,11 @@ namespace Spine.Unity
             {
                 TrackEntry entry = state.GetCurrent(0);
                 return entry != null ? entry.AnimationName : null;
+            }
+            set
+            {
+                m_StartingAnimation = value;
+                if (m_State != null) m_State.SetAnimation(0, value, loop);
             }
         }
 
@@ -52,6 +61,12 @@ namespace Spine.Unity
 
             m_State = new AnimationState(() => skeletonDataAsset != null ? skeletonDataAsset.duration : 1);
             m_Skeleton = new Skeleton();
+            if (m_StartingAnimation != null) m_State.SetAnimation(0, m_StartingAnimation, loop);
+        }
+
+        internal override string ScreenLine()
+        {
+            return "Skeleton " + name + " " + (skeletonDataAsset != null ? skeletonDataAsset.name : "") + " at " + transform.position + ": " + AnimationName;
         }
 
         private void Update()
