@@ -116,7 +116,6 @@ public static class GameScenes
 
         // The game-over screen and its bars, the menu, the shops, the prize screen, the popup.
         hud.gameOver = GameOverScreen(ui, out Button openPrize);
-        openPrize.onClick.AddListener(PrizeScreen(ui, game).GetComponent<Prize>().Show);
         GameObject menuObject = Make("menu", ui, Vector3.zero, typeof(MenuController));
         GameObject menu = Ui("menu screen", ui, 540, 600, 1080, 800);
         Get<MenuController>(menuObject).menuScreen = menu;
@@ -132,6 +131,7 @@ public static class GameScenes
         Label("version", menu.transform, 900, 100).gameObject.AddComponent<VersionControl>();
         Button("shop", hud.hand.transform, 540, 300, shop.OpenCharacterShop);
         Shop(shop, ui, logo, game);
+        openPrize.onClick.AddListener(PrizeScreen(ui, game).GetComponent<Prize>().Show);
         PopupPanel(ui);
     }
 

@@ -14,6 +14,12 @@ public class CharacterItemShop : ItemShop {
             SaveController.UnlockCharacter(type.ToString());
     }
 
+    protected override void Start() {
+        base.Start();
+        // Centres the saved pick, so leaving the shop unchanged keeps it.
+        if (type == SaveController.CharacterSelected) GetComponentInParent<Garletra.UI.CenterOnChild>().ForceCenter((RectTransform)transform);
+    }
+
     protected override string ItemType {
         get {
             return type.ToString();

@@ -46,6 +46,7 @@ public class EnemyItemShop : ItemShop {
     /// </summary>
     protected override void Start() {
         base.Start();
+        if (type == SaveController.EnemySelected) GetComponentInParent<CenterOnChild>().ForceCenter((RectTransform)transform);
         if (!IsUnlocked) {
             SaveController.OnCharacterUnlocked += NewCharacterUnlocked;
         }

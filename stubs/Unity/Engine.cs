@@ -99,7 +99,7 @@ namespace UnityEngine
         {
             Console.WriteLine("--- screen ---");
             foreach (GameObject go in SceneOrder())
-                if (go.activeInHierarchy)
+                if (go.activeInHierarchy && OnScreen(go.transform))
                     foreach (Component c in go.m_Components)
                     {
                         string line = c is Behaviour b && !b.enabled ? null : c.ScreenLine();
@@ -107,6 +107,13 @@ namespace UnityEngine
                     }
             foreach (GUI.Item item in GUI.s_Items) Console.WriteLine("GUI " + item.Kind + ": " + item.Text);
             Console.WriteLine("--------------");
+        }
+
+        // UI outside the screen (a scrolled list's far items) is not drawn.
+        private static bool OnScreen(Transform t)
+        {
+            Vector3 p = t.position;
+            return !(t is RectTransform) || (p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height);
         }
 
         // Depth first, roots in the order they were made: the order things are drawn.
