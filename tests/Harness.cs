@@ -48,6 +48,8 @@ public static class Harness
         SetStatic(typeof(GameController), "isGameStarting", false);
         SetStatic(typeof(GameController), "gamesPlayedSession", 0);
         SetStatic(typeof(ShopController), "isOpened", false);
+        SetStatic(typeof(Garletra.Admob.AdmobInitializer), "m_IsInitialized", false);
+        typeof(Facebook.Unity.FB).GetProperty("IsInitialized").SetValue(null, false);
     }
 
     public static void SetStatic(Type type, string field, object value)
