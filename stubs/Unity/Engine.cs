@@ -157,16 +157,16 @@ namespace UnityEngine
             if (s_Building) return;
             var order = new List<GameObject>();
             AddTree(go.transform, order, true);
-            foreach (GameObject o in order.Where(o => o.activeInHierarchy == active))
+            foreach (GameObject o in order.Where(o => o.activeInHierarchy == active).ToArray())
                 foreach (Component c in o.m_Components.ToArray())
-                {
                     if (active) Awaken(c);
-                    else
-                    {
-                        if (c.m_Awakened && (!(c is Behaviour b) || b.enabled)) Send(c, "OnDisable");
-                        StopCoroutines(c);
-                    }
-                }
+                    else Disable(c);
+        }
+
+        private static void Disable(Component c)
+        {
+            if (c.m_Awakened && (!(c is Behaviour b) || b.enabled)) Send(c, "OnDisable");
+            StopCoroutines(c);
         }
 
         // After a scene is built: Awake and OnEnable on every active object.
@@ -247,7 +247,8 @@ namespace UnityEngine
             {
                 var order = new List<GameObject>();
                 AddTree(go.transform, order, true);
-                if (go.activeInHierarchy) ActivationChanged(go, false);
+                foreach (GameObject o in order.Where(o => o.activeInHierarchy).ToArray())
+                    foreach (Component c in o.m_Components.ToArray()) Disable(c);
                 foreach (GameObject o in order)
                 {
                     foreach (Component c in o.m_Components.ToArray()) DestroyComponent(c, false);
