@@ -73,6 +73,7 @@ public static class GameScenes
         {
             GameObject egg = Engine.Prefab(Box(n + " egg", "Coin", Vector3.zero, 0.5f, 0.5f, true));
             egg.AddComponent<Coin>();
+            egg.AddComponent<SkeletonAnimation>();
             return egg;
         }).ToArray();
         Animator(Make("cloud", null, new Vector3(0, 4), typeof(RandomAnimationFrame)), Clip("Cloud Float", 2));
@@ -84,7 +85,7 @@ public static class GameScenes
         tutorial.place1 = Box("place 1", "Tutorial", new Vector3(-1.5f, 2.5f), 0.8f, 0.8f, true).transform;
         tutorial.place2 = Box("place 2", "Tutorial", new Vector3(1.5f, 0.5f), 0.8f, 0.8f, true).transform;
         tutorial.place3 = Box("place 3", "Tutorial", new Vector3(-1f, -3.5f), 0.8f, 0.8f, true).transform;
-        tutorial.sign = Make("sign", null, Vector3.zero).transform;
+        tutorial.sign = Make("sign", null, Vector3.zero, typeof(SkeletonAnimation)).transform;
         tutorial.escape = Label("escape hint", ui, 540, 1500, "Escape from the enemies!").gameObject;
 
         // The HUD, the joystick and the title.

@@ -194,4 +194,18 @@ public class GameJobTests
         Assert.Equal(2, SaveController.EggDropPercentage);
         Assert.Null(Harness.Find("Leprechaun buy"));
     }
+
+    [Fact]
+    public void RestoreUnlocksOnlyWhatTheStoreOwns()
+    {
+        Harness.StartGame();
+        Harness.Run("click shop", "wait 0.1", "click restore", "wait 0.1");
+        Assert.False(SaveController.IsCharacterUnlocked("Knight"));
+        UnityEngine.Purchasing.UnityPurchasing.AnswersPaid = true;
+        Harness.Run("drag 540 1200 240 1200 0.5", "wait 0.5", "click Knight buy", "wait 0.1");
+        PlayerPrefs.DeleteAll();
+        Reload();
+        Harness.Run("click shop", "wait 0.1");
+        Assert.True(SaveController.IsCharacterUnlocked("Knight"));
+    }
 }

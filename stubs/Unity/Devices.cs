@@ -39,8 +39,8 @@ namespace UnityEngine
         public static int height = 1920;
     }
 
-    public enum KeyCode { None, Escape, D, Space }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum KeyCode { None, D }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public struct Touch
     {
