@@ -36,11 +36,6 @@ namespace Firebase.Analytics
             LogEvent(name, new Parameter(parameterName, parameterValue));
         }
 
-        public static void LogEvent(string name, string parameterName, double parameterValue)
-        {
-            LogEvent(name, new Parameter(parameterName, parameterValue));
-        }
-
         public static void LogEvent(string name, params Parameter[] parameters)
         {
             var line = new StringBuilder("[Firebase] ").Append(name);

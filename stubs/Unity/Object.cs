@@ -112,7 +112,6 @@ namespace UnityEngine
         }
 
         public T AddComponent<T>() where T : Component { return (T)Engine.AddComponent(this, typeof(T)); }
-        public Component AddComponent(Type type) { return Engine.AddComponent(this, type); }
 
         public T GetComponent<T>() { return m_Components.OfType<T>().FirstOrDefault(); }
         public T[] GetComponents<T>() { return m_Components.OfType<T>().ToArray(); }
@@ -203,7 +202,7 @@ namespace UnityEngine
 
     public class Sprite : Object { }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform m_Parent;
         internal readonly List<Transform> m_Children = new List<Transform>();
@@ -232,7 +231,6 @@ namespace UnityEngine
 
         public Transform Find(string childName) { return m_Children.FirstOrDefault(c => c.name == childName); }
         public Transform GetChild(int index) { return m_Children[index]; }
-        public IEnumerator GetEnumerator() { return m_Children.ToList().GetEnumerator(); }
     }
 
     public class RectTransform : Transform

@@ -27,8 +27,8 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        public Collision2D(Collider2D other) { collider = other; }
-        public Collider2D collider { get; private set; }
-        public GameObject gameObject { get { return collider.gameObject; } }
+        private readonly Collider2D m_Other;
+        public Collision2D(Collider2D other) { m_Other = other; }
+        public GameObject gameObject { get { return m_Other.gameObject; } }
     }
 }

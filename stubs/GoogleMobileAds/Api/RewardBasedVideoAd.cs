@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads plug-in (not the real SDK): the shared rewarded video. It
-// always fills unless a test set MobileAds.NextLoadError; Show opens it, rewards 1 and closes it
+// always fills unless a test set MobileAds.NextLoadError; Show opens it, rewards and closes it
 // at once.
 using System;
 
@@ -38,7 +38,7 @@ namespace GoogleMobileAds.Api
             if (!m_Loader.Show()) return;
 
             OnAdOpening?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
