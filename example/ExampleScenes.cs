@@ -51,11 +51,6 @@ public static class ExampleScenes
         return go;
     }
 
-    private static AdmobPlatform Platform(string android)
-    {
-        return Set(new AdmobPlatform(), "m_Android", android);
-    }
-
     private static void Rewarded()
     {
         GameObject go = Ads();

@@ -44,8 +44,8 @@ public static class GameScenes
         foreach (EnemiesSound e in Enum.GetValues(typeof(EnemiesSound))) sound.enemiesSounds[e] = Asset<AudioClip>(e + " loop");
         Make("save", null, Vector3.zero, typeof(SaveController));
         GameObject ads = Make("ads", null, Vector3.zero, typeof(AdmobInitializer), typeof(AdmobRewardedVideo), typeof(FacebookInitializer));
-        Set(Get<AdmobInitializer>(ads), "m_AppID", Set(new AdmobPlatform(), "m_Android", "app-id"));
-        Set(Get<AdmobRewardedVideo>(ads), "m_AdUnitId", Set(new AdmobPlatform(), "m_Android", "rewarded-id"));
+        Set(Get<AdmobInitializer>(ads), "m_AppID", Platform("app-id"));
+        Set(Get<AdmobRewardedVideo>(ads), "m_AdUnitId", Platform("rewarded-id"));
 
         // The field: the player, the pets, the walls, the egg-drop zones, the enemies and eggs.
         GameObject playerObject = Make("player", null, new Vector3(0, -1), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Player));
