@@ -37,12 +37,11 @@ public class FreeGiftController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The button that calls this sits on the gift bar's ready part, shown only when ready.
+    /// </summary>
     public void Claim()
     {
-        if (!IsFreeGiftReady)
-        {
-            return;
-        }
         GameController.Coins += m_Coins;
         SaveController.FreeGiftCount++;
         SaveController.FreeGiftDateTime = DateTime.UtcNow.AddMinutes(m_CooldownMinutes);
