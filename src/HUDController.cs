@@ -60,11 +60,10 @@ public class HUDController : MonoBehaviour {
 
     void Update()
     {
-        // The seconds label holds the integer part; the second label takes the characters after it
-        // and the decimal point. E.g. 12.345 formats "12.35", giving "12" and "35".
-        secondLabel.text = ((int)GameController.GameTime).ToString();
-        // Assumes the formatted string has the same integer digits as the cast; rounding like
-        // 9.999 to "10.00" gives "0" here and "00" after the substring.
-        milisecondLabel.text = GameController.GameTime.ToString("0.00").Substring(secondLabel.text.Length + 1);
+        // Both labels come from the one rounded text: the seconds stand before the decimal point,
+        // the hundredths after it. E.g. 12.345 formats "12.35", giving "12" and "35".
+        string time = GameController.GameTime.ToString("0.00");
+        secondLabel.text = time.Substring(0, time.Length - 3);
+        milisecondLabel.text = time.Substring(time.Length - 2);
     }   
 }

@@ -77,7 +77,7 @@ public class RuleTests
         var hud = UnityEngine.Object.FindObjectOfType<HUDController>();
         try
         {
-            foreach (var (time, seconds, hundredths) in new[] { (12.25f, "12", "25"), (0.5f, "0", "50"), (100.07f, "100", "07") })
+            foreach (var (time, seconds, hundredths) in new[] { (12.25f, "12", "25"), (0.5f, "0", "50"), (100.07f, "100", "07"), (2.999998f, "3", "00") })
             {
                 SetTime(time);
                 Harness.Run("wait 0.02");
