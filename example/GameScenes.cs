@@ -22,6 +22,8 @@ public static class GameScenes
         SceneManager.BuildList.Add(Splash);
         SceneManager.BuildList.Add(() => Make("loading", null, Vector3.zero, typeof(LoadingController)));
         SceneManager.BuildList.Add(Game);
+        // The project's layer collision matrix: the enemies (layer 9) pass the walls (layer 8).
+        Physics2D.IgnoreLayerCollision(8, 9);
     }
 
     private static void Splash()
@@ -63,7 +65,7 @@ public static class GameScenes
         Pet(Make("fairy", null, new Vector3(1, -1), typeof(Rigidbody2D), typeof(Fairy)), new Vector2(1, 0));
         Pet(Make("twitter", null, new Vector3(0, 0), typeof(Rigidbody2D), typeof(Twitter)), new Vector2(0, 1));
         foreach (var (x, y, w, h) in new[] { (-3.1f, 0f, 0.5f, 11f), (3.1f, 0f, 0.5f, 11f), (0f, 5.25f, 7f, 0.5f), (0f, -5.25f, 7f, 0.5f) })
-            Box("wall", "Limit", new Vector3(x, y), w, h, false);
+            Box("wall", "Limit", new Vector3(x, y), w, h, false).layer = 8;
         Box("egg drop zone", "eggdrop", new Vector3(0, 2), 5.6f, 0.4f, true);
         Box("egg drop zone", "eggdrop", new Vector3(0, -3), 5.6f, 0.4f, true);
         var spawn = Get<SpawnController>(Make("spawn", null, Vector3.zero, typeof(SpawnController)));
@@ -158,6 +160,7 @@ public static class GameScenes
     {
         GameObject go = Engine.Prefab(Make(name, null, Vector3.zero, typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Enemy)));
         go.tag = "Enemy";
+        go.layer = 9;
         go.GetComponent<BoxCollider2D>().size = new Vector2(box, box);
         var enemy = go.GetComponent<Enemy>();
         enemy.size = size;

@@ -79,7 +79,7 @@ public class GameJobTests
         Harness.Run("tap 540 1000", "wait 2.5", "tap 732 576", "wait 1.5");
         Assert.True(Vector2.Distance(Player.Instance.transform.position, new Vector2(1, -2)) < 0.1f);
         Harness.Run("drag 540 1000 540 400 3.5");
-        Assert.True(Player.Instance.transform.position.y < -3);
+        Assert.InRange(Player.Instance.transform.position.y, -4.71f, -4.69f); // stopped at the bottom wall
         Assert.False(SaveController.ShowJoystickHint);
     }
 

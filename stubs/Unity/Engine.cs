@@ -192,6 +192,7 @@ namespace UnityEngine
         {
             var copy = new GameObject(parent == null ? original.name + "(Clone)" : original.name, original.transform.GetType());
             copy.tag = original.tag;
+            copy.layer = original.layer;
             copy.m_ActiveSelf = original.m_ActiveSelf;
             map[original] = copy;
             Transform t = copy.transform;
@@ -405,6 +406,7 @@ namespace UnityEngine
                 {
                     BoxCollider2D a = colliders[i], b = colliders[j];
                     if (a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
+                    if (Physics2D.s_IgnoredLayers.Contains((a.gameObject.layer, b.gameObject.layer))) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (!a.Overlaps(b))
                     {
@@ -412,6 +414,7 @@ namespace UnityEngine
                         continue;
                     }
                     bool entered = s_Contacts.Add((a, b));
+                    if (!trigger && (a.attachedRigidbody == null || b.attachedRigidbody == null)) Separate(a, b);
                     if (!trigger && entered)
                     {
                         SendMessage(a.gameObject, "OnCollisionEnter2D", new Collision2D(b));
@@ -424,6 +427,17 @@ namespace UnityEngine
                         SendMessage(b.gameObject, message, a);
                     }
                 }
+        }
+
+        // Stops the body at the solid collider without a body: moves it out along the axis of least
+        // overlap, just clear of it, so that a body at rest there is no longer in contact.
+        private static void Separate(BoxCollider2D a, BoxCollider2D b)
+        {
+            BoxCollider2D moving = a.attachedRigidbody != null ? a : b, solid = moving == a ? b : a;
+            Vector3 d = moving.transform.position - solid.transform.position;
+            float x = (moving.size.x + solid.size.x) / 2 - Mathf.Abs(d.x) + 0.0001f;
+            float y = (moving.size.y + solid.size.y) / 2 - Mathf.Abs(d.y) + 0.0001f;
+            moving.attachedRigidbody.transform.position += x < y ? new Vector3(d.x < 0 ? -x : x, 0) : new Vector3(0, d.y < 0 ? -y : y);
         }
 
         internal static IEnumerable<T> Active<T>()

@@ -74,6 +74,7 @@ namespace UnityEngine
         internal bool m_Asset;
         internal bool m_Persistent;
         public string tag = "Untagged";
+        public int layer;
 
         public Transform transform { get { return (Transform)m_Components[0]; } }
         public GameObject gameObject { get { return this; } }

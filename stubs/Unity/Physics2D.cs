@@ -1,8 +1,22 @@
 // Stand-in for Unity's 2D physics (not Unity's code): bodies move by their velocity each step;
-// overlapping boxes send the collision and trigger messages (see Engine.PhysicsStep). No
-// collision response.
+// overlapping boxes send the collision and trigger messages (see Engine.PhysicsStep), unless
+// their layers ignore each other. The only collision response: a body is stopped at a solid
+// collider that has no body.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
+    public static class Physics2D
+    {
+        internal static readonly HashSet<(int, int)> s_IgnoredLayers = new HashSet<(int, int)>();
+
+        public static void IgnoreLayerCollision(int layer1, int layer2)
+        {
+            s_IgnoredLayers.Add((layer1, layer2));
+            s_IgnoredLayers.Add((layer2, layer1));
+        }
+    }
+
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
