@@ -7,6 +7,7 @@ using Garletra.Example;
 using Garletra.Pool.Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using static Build;
 
 public static class ExampleScenes
@@ -18,7 +19,7 @@ public static class ExampleScenes
         SceneManager.BuildList.Clear();
         SceneManager.BuildList.Add(Menu);
         SceneManager.BuildList.Add(() => Set(Ads().AddComponent<AdmobBanner>(), "m_AdUnitId", Platform("banner-id")));
-        SceneManager.BuildList.Add(() => Set(Ads().AddComponent<AdmobInterstitial>(), "m_AdUnitId", Platform("interstitial-id")));
+        SceneManager.BuildList.Add(Interstitial);
         SceneManager.BuildList.Add(Rewarded);
         SceneManager.BuildList.Add(() => Back("Firebase Analytics"));
         SceneManager.BuildList.Add(Pooling);
@@ -49,6 +50,13 @@ public static class ExampleScenes
         GameObject go = Back(Names[SceneManager.GetActiveScene().buildIndex]);
         Set(go.AddComponent<AdmobInitializer>(), "m_AppID", Platform("app-id"));
         return go;
+    }
+
+    // The interstitial, with one button that shows it.
+    private static void Interstitial()
+    {
+        var ad = Set(Ads().AddComponent<AdmobInterstitial>(), "m_AdUnitId", Platform("interstitial-id"));
+        Ui("Show Interstitial", null, 540, 960, 400, 150, typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(ad.Show);
     }
 
     private static void Rewarded()

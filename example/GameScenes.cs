@@ -45,7 +45,8 @@ public static class GameScenes
         foreach (SoundFX s in Enum.GetValues(typeof(SoundFX))) sound.soundFXs[s] = Asset<AudioClip>(s + " sound");
         foreach (EnemiesSound e in Enum.GetValues(typeof(EnemiesSound))) sound.enemiesSounds[e] = Asset<AudioClip>(e + " loop");
         Make("save", null, Vector3.zero, typeof(SaveController));
-        GameObject ads = Make("ads", null, Vector3.zero, typeof(AdmobInitializer), typeof(AdmobRewardedVideo), typeof(FacebookInitializer));
+        GameObject ads = Make("ads", null, Vector3.zero, typeof(AdmobInitializer), typeof(AdmobRewardedVideo));
+        Make("facebook", null, Vector3.zero, typeof(FacebookInitializer));
         Set(Get<AdmobInitializer>(ads), "m_AppID", Platform("app-id"));
         Set(Get<AdmobRewardedVideo>(ads), "m_AdUnitId", Platform("rewarded-id"));
 
@@ -209,6 +210,7 @@ public static class GameScenes
         var prizeBar = Bar("prize", bars, typeof(PrizeBar), 1050).GetComponent<PrizeBar>();
         gameOver.prizeBar = prizeBar.transform;
         prizeBar.ready = Ui("prize ready", prizeBar.transform, 540, 1050, 900, 150);
+        prizeBar.ready.SetActive(false);
         openPrize = Button("open prize", prizeBar.ready.transform, 540, 1050);
         prizeBar.notReady = Ui("prize not ready", prizeBar.transform, 540, 1050, 900, 150);
         prizeBar.coinsToGo = Label("coins to go", prizeBar.notReady.transform, 540, 1050);
@@ -230,6 +232,7 @@ public static class GameScenes
         card.skeletonAnimation = Ui("card figure", cardObject.transform, 540, 1000, 400, 400, typeof(SkeletonGraphic)).GetComponent<SkeletonGraphic>();
         card.skeletonAnimation.raycastTarget = prize.sorcerer.raycastTarget = false;
         card.newLabel = Label("new", cardObject.transform, 540, 1300, "NEW!").gameObject;
+        card.newLabel.SetActive(false);
         card.info = Label("card info", cardObject.transform, 540, 600).gameObject;
         card.charactersAnimations = Enum.GetNames(typeof(CharacterEnemyShop.Characters)).Skip(1)
             .Concat(Enum.GetNames(typeof(CharacterEnemyShop.Enemy)).Skip(1)).Select(Asset<SkeletonDataAsset>).ToArray();
@@ -263,7 +266,7 @@ public static class GameScenes
         }
         Button("close", menu, 540, 150, shop.Close);
 
-        shop.characterShop = Ui("character shop", menu, 540, 960, 1080, 1100);
+        shop.characterShop = Ui("character shop", menu, 540, 960, 1080, 1920, typeof(Image));
         Transform characters = shop.characterShop.transform;
         var iaps = List<CharacterItemShop, CharacterEnemyShop.Characters>("characters", characters, 1200, (item, t) => item.type = t,
             CharacterEnemyShop.Characters.Farmer, CharacterEnemyShop.Characters.Leprechaun, "Doubles the egg drop rate",

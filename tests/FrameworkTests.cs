@@ -63,12 +63,12 @@ public class FrameworkTests
         var ad = Object.FindObjectOfType<AdmobInterstitial>();
         Assert.True(ad.IsLoaded);
         MobileAds.NextLoadError = "no fill";
-        ad.Show();
-        Harness.Run("wait 0.1");
+        Harness.Run("click Show Interstitial", "wait 0.1");
         Assert.Contains("[Ads] interstitial shown", Harness.Printed);
         Assert.Contains("[Ads] interstitial load interstitial-id (fails: no fill)", Harness.Printed);
-        ad.Show();
+        Harness.Run("click Show Interstitial");
         Assert.Equal(1, Count("[Ads] interstitial shown"));
+        Assert.Contains("[Error] Ad not ready yet.", Harness.Printed);
         Harness.Run("wait 5");
         Assert.True(ad.IsLoaded);
         Assert.Equal(3, Count("[Ads] interstitial load"));

@@ -169,6 +169,8 @@ public class GameJobTests
         Assert.True(Harness.Find("back").GetComponent<Button>().interactable);
         Harness.Run("drag 540 1200 240 1200 0.5", "wait 0.5");
         Assert.False(Harness.Find("back").GetComponent<Button>().interactable);
+        Harness.Run("click close", "wait 0.1"); // the caddie list's close is covered
+        Assert.NotNull(Harness.Find("character shop"));
         Assert.Equal("???", Label("Demon name"));
         Harness.Run("drag 240 1200 540 1200 0.5", "wait 0.5", "click back", "wait 0.1");
         Assert.Equal(CharacterEnemyShop.Characters.Knight, SaveController.CharacterSelected);

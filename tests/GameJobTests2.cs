@@ -62,9 +62,13 @@ public class GameJobTests2
         SaveController.Coins = PrizeController.BoosterCost + 30;
         GameOver();
         Assert.NotNull(Harness.Find("open prize"));
+        Assert.Null(Harness.Find("coins to go"));
+        Assert.Contains("[Firebase] game_over_prize_ready", Harness.Printed);
         Harness.Run("click open prize");
         UnityEngine.Random.InitState(3); // draws Plumber, still locked
-        Harness.Run("click collect", "wait 2.5");
+        Harness.Run("click collect", "wait 0.2");
+        Assert.Null(Harness.Find("new")); // not before the draw decides
+        Harness.Run("wait 2.3");
         Assert.Equal(30, SaveController.Coins);
         Assert.Equal("Plumber", Label("card name"));
         Assert.NotNull(Harness.Find("new"));

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Animator, audio and video player (not Unity's code). Nothing is drawn or
-// heard: clips advance in time and call their events, audio prints what it plays.
+// heard: clips advance in time and call their events, audio prints what it plays and stops.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -89,7 +89,10 @@ namespace UnityEngine
             if (clip != null) Console.WriteLine("[Audio] play " + clip.name + (loop ? " (loop)" : "") + (mute ? " (muted)" : ""));
         }
 
-        public void Stop() { }
+        public void Stop()
+        {
+            if (clip != null) Console.WriteLine("[Audio] stop " + clip.name);
+        }
 
         public void PlayOneShot(AudioClip oneShot)
         {
