@@ -56,8 +56,8 @@ public static class GameScenes
         Get<BoxCollider2D>(playerObject).size = new Vector2(0.6f, 0.6f);
         Get<Player>(playerObject).charactersAnimations = Assets<SkeletonDataAsset>(typeof(CharacterEnemyShop.Characters));
         Make("player skeleton", playerObject.transform, new Vector3(0, -1), typeof(SkeletonAnimation));
-        GameObject cooldownPrefab = Engine.Prefab(Ui("cooldown label", null, 0, 0, 100, 50));
-        Label("cooldown", cooldownPrefab.transform, 0, 0);
+        GameObject cooldownPrefab = Engine.Prefab(Make("cooldown label", null, Vector3.zero));
+        Make("cooldown", cooldownPrefab.transform, Vector3.zero, typeof(Text));
         GameObject dog = Pet(Make("dog", null, new Vector3(-1, -1), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Dog)), new Vector2(-1, 0));
         Get<BoxCollider2D>(dog).isTrigger = true;
         Get<BoxCollider2D>(dog).size = new Vector2(2.5f, 2.5f);

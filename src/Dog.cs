@@ -25,8 +25,8 @@ public class Dog : Pet
 
         cooldownLabelHolder = transform.Find("cooldown holder");
 
-        // The label is instantiated as a separate object, not parented to the dog.
-        cooldownLabel = Instantiate(cooldownLabelPrefab).GetComponentInChildren<Text>();
+        // The label is instantiated under the holder, so it follows the dog and goes with it.
+        cooldownLabel = Instantiate(cooldownLabelPrefab, cooldownLabelHolder).GetComponentInChildren<Text>();
 
         cooldownLabel.enabled = false;
     }

@@ -175,7 +175,7 @@ public class GameController : MonoBehaviour {
         }
     }
 	
-	void FixedUpdate () {
+	void Update () {
         // Input is ignored while the player is still loading.
         if (Player.IsLoading)
         {

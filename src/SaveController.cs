@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Garletra.Utils;
@@ -126,13 +127,12 @@ public class SaveController : MonoBehaviour {
         {
             // Without a stored value this returns the current time, and each read gives a new
             // time.
-            return PlayerPrefs.HasKey(FREE_GIFT_DATETIME) ? DateTime.Parse(PlayerPrefs.GetString(FREE_GIFT_DATETIME)) : DateTime.UtcNow;
+            return PlayerPrefs.HasKey(FREE_GIFT_DATETIME) ? DateTime.Parse(PlayerPrefs.GetString(FREE_GIFT_DATETIME), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind) : DateTime.UtcNow;
         }
         set
         {
-            // Parsed back with DateTime.Parse using the current culture, so the string format
-            // depends on the device locale.
-            PlayerPrefs.SetString(FREE_GIFT_DATETIME, value.ToString());
+            // Round-trip format, the same on every device locale and keeping the UTC kind.
+            PlayerPrefs.SetString(FREE_GIFT_DATETIME, value.ToString("o", CultureInfo.InvariantCulture));
         }
     }
     /// <summary>

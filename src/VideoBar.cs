@@ -17,8 +17,8 @@ public class VideoBar : GameOverBar
 
 	public void ShowAd()
 	{
-		// Handlers are added on every call; GiveReward and UnmuteForAds remove themselves when
-		// their event fires.
+		// Handlers are added on every call; GiveReward removes itself when the reward comes, and
+		// UnmuteForAds removes all three when the ad closes.
 		AdmobRewardedVideoSingleton.Instance.OnAdOpening += MuteForAds;
 		AdmobRewardedVideoSingleton.Instance.OnAdClosed += UnmuteForAds;
 		AdmobRewardedVideoSingleton.Instance.OnAdRewarded += GiveReward;	
@@ -53,5 +53,6 @@ public class VideoBar : GameOverBar
 		// Unsubscribed on close so the next ShowAd does not stack duplicate handlers.
 		AdmobRewardedVideoSingleton.Instance.OnAdOpening -= MuteForAds;
 		AdmobRewardedVideoSingleton.Instance.OnAdClosed -= UnmuteForAds;
+		AdmobRewardedVideoSingleton.Instance.OnAdRewarded -= GiveReward;
 	}  
 }

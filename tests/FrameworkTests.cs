@@ -72,6 +72,7 @@ public class FrameworkTests
         Harness.Run("wait 5");
         Assert.True(ad.IsLoaded);
         Assert.Equal(3, Count("[Ads] interstitial load"));
+        Assert.Equal(2, Count("[Ads] interstitial destroyed"));
     }
 
     [Fact]

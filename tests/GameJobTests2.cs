@@ -1,8 +1,10 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Facebook.Unity;
 using Garletra.Admob;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -82,8 +84,12 @@ public class GameJobTests2
     public void FreeGiftShowsTimeLeftThenClaims()
     {
         Harness.StartGame();
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         SaveController.FreeGiftDateTime = DateTime.UtcNow.AddSeconds(3750);
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
         GameOver();
+        CultureInfo.CurrentCulture = culture;
         Assert.Equal("in 1h02m", Label("gift time"));
         SaveController.FreeGiftDateTime = DateTime.UtcNow.AddSeconds(-1);
         Harness.Run("wait 0.1", "click claim gift", "wait 0.1");
@@ -99,8 +105,11 @@ public class GameJobTests2
         GameOver();
         AudioSource[] sources = SoundController.Instance.GetComponents<AudioSource>();
         bool mutedDuringAd = false;
-        AdmobRewardedVideoSingleton.Instance.OnAdRewarded += () => mutedDuringAd = sources.All(s => s.mute);
-        Harness.Run("click watch video", "wait 0.1");
+        int rewards = 0;
+        AdmobRewardedVideoSingleton.Instance.OnAdRewarded += () => { rewards++; mutedDuringAd = sources.All(s => s.mute); };
+        RewardBasedVideoAd.NextClosedEarly = true;
+        Harness.Run("click watch video", "wait 0.1", "click watch video", "wait 0.1");
+        Assert.Equal(1, rewards);
         Assert.True(mutedDuringAd);
         Assert.DoesNotContain(sources, s => s.mute);
         Assert.Equal(15, SaveController.Coins);
@@ -133,6 +142,7 @@ public class GameJobTests2
         Harness.Run("wait 1");
         Assert.True(barked.transform.position.x < -2.5f);
         Assert.Contains("Text cooldown: 4.0", Harness.Screen());
+        Assert.Equal(Harness.Find("cooldown holder").transform.position, Harness.Find("cooldown").transform.position);
         Harness.Run("tap 540 400", "wait 0.1");
         GameObject player = Harness.Find("player");
         Assert.Equal(LevelDesign.PlayerVel + 1, player.GetComponent<Rigidbody2D>().velocity.magnitude, 3);

@@ -264,6 +264,9 @@ public class RuleTests
         Assert.True(foreign == null && used == null);
         Assert.Same(queue, ObjectPoolSystem.Warm(prefab, 1));
         Assert.Single(queue);
+        UnityEngine.Object.Destroy(queue.Peek());
+        Harness.Run("wait 0.02");
+        Assert.True(ObjectPoolSystem.Get(prefab));
     }
 
     [Fact]

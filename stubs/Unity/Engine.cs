@@ -109,9 +109,11 @@ namespace UnityEngine
             Console.WriteLine("--------------");
         }
 
-        // UI outside the screen (a scrolled list's far items) is not drawn.
+        // UI outside the screen (a scrolled list's far items) is not drawn. UI under a world object
+        // (a label that follows a character) is in world space and always drawn.
         private static bool OnScreen(Transform t)
         {
+            for (Transform up = t; up != null; up = up.parent) if (!(up is RectTransform)) return true;
             Vector3 p = t.position;
             return !(t is RectTransform) || (p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height);
         }

@@ -46,6 +46,16 @@ namespace UnityEngine
             return original is GameObject go ? Engine.Clone(go) : original.ShallowCopy();
         }
 
+        // The copy keeps the original's position as its place under the parent.
+        public static GameObject Instantiate(GameObject original, Transform parent)
+        {
+            GameObject copy = Engine.Clone(original);
+            Vector3 local = copy.transform.localPosition;
+            copy.transform.SetParent(parent);
+            copy.transform.localPosition = local;
+            return copy;
+        }
+
         public static void Destroy(Object obj) { Engine.Destroy(obj); }
 
         public static void DontDestroyOnLoad(Object obj)

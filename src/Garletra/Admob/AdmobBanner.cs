@@ -65,7 +65,11 @@ namespace Garletra.Admob
 
         private void Request()
         {
+#if UNITY_IOS
+            string id = m_AdUnitId.iOS;
+#else
             string id = m_AdUnitId.Android;
+#endif
 
             // Test mode swaps in the default test unit id from AdmobDefaultAds.
             if (AdmobInitializer.UseTestAds) id = AdmobDefaultAds.Banner;

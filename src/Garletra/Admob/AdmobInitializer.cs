@@ -24,7 +24,11 @@ namespace Garletra.Admob
 
         private void Start()
         {
+#if UNITY_IOS
+            var id = m_AppID.iOS;
+#else
             var id = m_AppID.Android;
+#endif
 
             // Static guard: a second initializer in a later scene neither reinitializes nor
             // overrides the first one's test flags.

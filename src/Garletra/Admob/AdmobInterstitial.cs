@@ -55,7 +55,11 @@ namespace Garletra.Admob
                 return;
             }
 
+#if UNITY_IOS
+            string id = m_AdUnitId.iOS;
+#else
             string id = m_AdUnitId.Android;
+#endif
 
             if (AdmobInitializer.UseTestAds) id = AdmobDefaultAds.Interstitial;
 
@@ -114,8 +118,10 @@ namespace Garletra.Admob
             m_Interstitial.OnAdLoaded -= HandleOnAdLoaded;
             m_Interstitial.OnAdFailedToLoad -= HandleOnAdFailedToLoad;
 
-            // The failed ad object is not destroyed here; Request replaces the reference after the
-            // delay.
+            // The failed ad object is destroyed; Request makes a new one after the delay.
+            m_Interstitial.Destroy();
+            m_Interstitial = null;
+
             StartCoroutine(WaitAndTryRequestAgain());
         }
 

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Garletra.Admob
 {
     /// <summary>
-    /// Ad unit or app id per platform; only Android is read by the ad components.
+    /// Ad unit or app id per platform; the ad components read the iOS one in iOS builds.
     /// </summary>
     [System.Serializable]
     public class AdmobPlatform

@@ -61,7 +61,11 @@ namespace Garletra.Admob
                 return;
             }
 
+#if UNITY_IOS
+            string id = m_AdUnitId.iOS;
+#else
             string id = m_AdUnitId.Android;
+#endif
 
             if (AdmobInitializer.UseTestAds) id = AdmobDefaultAds.RewardedVideo;
 
@@ -128,10 +132,11 @@ namespace Garletra.Admob
         private void HandleOnAdClosed(object sender, EventArgs args)
         {
             // Reloads right after close so the next video can be ready; closing before the reward
-            // leaves OnAdRewarded subscribed until it fires.
+            // also removes the reward handler, so the next show adds it only once.
             if (OnAdClosed != null) OnAdClosed();
 
             m_RewardBasedVideo.OnAdClosed -= HandleOnAdClosed;
+            m_RewardBasedVideo.OnAdRewarded -= HandleOnAdRewarded;
 
             Request();
         }

@@ -55,6 +55,8 @@ namespace Garletra.Pool
             }
 
             m_Pool.TryGetValue(prefab, out var queue);
+            // Queued objects destroyed meanwhile, as by a scene change, are dropped, not handed out.
+            while (queue != null && queue.Count > 0 && !queue.Peek()) queue.Dequeue();
             // An empty or unknown pool grows by one object, so Get never fails for a valid prefab.
             if (queue == null || queue.Count == 0)
             {

@@ -52,7 +52,7 @@ namespace Garletra.UI
             }
 
             m_ObjectCentered = GetClosestToCenter();
-            OnNewCentered?.Invoke(m_AllChildren[m_ObjectCentered]);
+            if (m_ObjectCentered >= 0) OnNewCentered?.Invoke(m_AllChildren[m_ObjectCentered]);
         }
 
         #endregion

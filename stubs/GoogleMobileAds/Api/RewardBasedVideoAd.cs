@@ -1,6 +1,6 @@
 // Stand-in for the Google Mobile Ads plug-in (not the real SDK): the shared rewarded video. It
-// always fills unless a test set MobileAds.NextLoadError; Show opens it, rewards and closes it
-// at once.
+// always fills unless a test set MobileAds.NextLoadError; Show opens it, rewards (unless a test
+// set NextClosedEarly) and closes it at once.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -14,6 +14,12 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<Reward> OnAdRewarded;
+
+        /// <summary>
+        /// Test switch: when set, the next shown video is closed before its reward, and the switch
+        /// clears.
+        /// </summary>
+        public static bool NextClosedEarly;
 
         private readonly AdLoader m_Loader = new AdLoader("rewarded video");
 
@@ -37,8 +43,10 @@ namespace GoogleMobileAds.Api
         {
             if (!m_Loader.Show()) return;
 
+            bool closedEarly = NextClosedEarly;
+            NextClosedEarly = false;
             OnAdOpening?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, new Reward());
+            if (!closedEarly) OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
