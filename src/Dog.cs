@@ -1,20 +1,19 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
 public class Dog : Pet
 {
-    public Single attackCooldown = 5f;
+    public float attackCooldown = 5f;
     public GameObject cooldownLabelPrefab;
 
-    private Single cooldownCounter;
+    private float cooldownCounter;
     private Transform cooldownLabelHolder;
     private Text cooldownLabel;
 
     /// <summary>
     /// Attack is allowed once the countdown has reached zero or below.
     /// </summary>
-    public Boolean CanAttack
+    public bool CanAttack
     {
         get { return cooldownCounter <= 0f; }
     }

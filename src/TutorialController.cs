@@ -14,7 +14,7 @@ public class TutorialController : MonoBehaviour
     public GameObject escape;
 
     private bool arrivedPlace1, arrivedPlace2, arrivedPlace3;
-    private Int32 step;
+    private int step;
 
 
     void OnDestroy()
