@@ -165,9 +165,8 @@ public class Enemy : MonoBehaviour
         // Atan2 of (self - position) gives the direction away from the position, in degrees.
         float angle = (Mathf.Atan2(myTransform.position.y - position.y,
             myTransform.position.x - position.x)) * 180 / Mathf.PI;
-        float eulerAngle = angle;
-        this.angle = new Vector2(Mathf.Cos(eulerAngle * Mathf.PI / 180f),
-            Mathf.Sin(eulerAngle * Mathf.PI / 180f));
+        this.angle = new Vector2(Mathf.Cos(angle * Mathf.PI / 180f),
+            Mathf.Sin(angle * Mathf.PI / 180f));
         myTransform.localEulerAngles = Vector3.zero;
         
         skeletonAnimation.skeleton.FlipX = this.angle.x < 0;

@@ -75,8 +75,7 @@ public class GameController : MonoBehaviour {
                     // Random.Range with int bounds excludes the upper bound, so this covers every
                     // enum value only if the enum values are 0..Count-1 with no gaps. The loop
                     // never ends if no non-Random character is unlocked.
-                    int _num = UnityEngine.Random.Range(0, Enum.GetValues(typeof(CharacterEnemyShop.Characters)).Length);
-                    character = (CharacterEnemyShop.Characters)_num;
+                    character = (CharacterEnemyShop.Characters)UnityEngine.Random.Range(0, Enum.GetValues(typeof(CharacterEnemyShop.Characters)).Length);
                 }
                 while (character == CharacterEnemyShop.Characters.Random || !SaveController.IsCharacterUnlocked(character.ToString()));
                 characterSelected = character;
@@ -92,8 +91,7 @@ public class GameController : MonoBehaviour {
                 CharacterEnemyShop.Characters character;
                 do
                 {
-                    int _num = UnityEngine.Random.Range(0, Enum.GetValues(typeof(CharacterEnemyShop.Characters)).Length);
-                    character = (CharacterEnemyShop.Characters)_num;
+                    character = (CharacterEnemyShop.Characters)UnityEngine.Random.Range(0, Enum.GetValues(typeof(CharacterEnemyShop.Characters)).Length);
                 }
                 while (character == CharacterEnemyShop.Characters.Random || !SaveController.IsCharacterUnlocked(character.ToString()));
                 characterSelected = character;
@@ -123,8 +121,7 @@ public class GameController : MonoBehaviour {
                 CharacterEnemyShop.Enemy character;
                 do
                 {
-                    int _num = UnityEngine.Random.Range(0, Enum.GetValues(typeof(CharacterEnemyShop.Enemy)).Length);
-                    character = (CharacterEnemyShop.Enemy)_num;
+                    character = (CharacterEnemyShop.Enemy)UnityEngine.Random.Range(0, Enum.GetValues(typeof(CharacterEnemyShop.Enemy)).Length);
                 }
                 while (character == CharacterEnemyShop.Enemy.Random || !SaveController.IsCharacterUnlocked(character.ToString()));
                 enemySelected = character;

@@ -25,13 +25,13 @@ public class RandomBetweenTwoConst {
 
 	public float Min {
 		get {
-			return (this.min != 0) ? this.min : (float)this.iMin;
+			return (this.min != 0) ? this.min : this.iMin;
 		}
 	}
 
 	public float Max {
 		get {
-			return (this.max != 0) ? this.max : (float)this.iMax;
+			return (this.max != 0) ? this.max : this.iMax;
 		}
 	}
 

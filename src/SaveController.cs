@@ -71,7 +71,7 @@ public class SaveController : MonoBehaviour {
         {
             if (PlayerPrefs.HasKey(COINS))
             {
-                return (int)PlayerPrefs.GetInt(COINS);
+                return PlayerPrefs.GetInt(COINS);
             }
             return 0;
         }
@@ -159,7 +159,7 @@ public class SaveController : MonoBehaviour {
         get
         {
             // Missing key means enabled. A stored value counts as on only if it equals 1.
-            return (PlayerPrefs.HasKey(SOUND) ? PlayerPrefs.GetInt(SOUND) == 1 ? 1 : 0 : 1) == 1;
+            return !PlayerPrefs.HasKey(SOUND) || PlayerPrefs.GetInt(SOUND) == 1;
         }
         set
         {
@@ -170,7 +170,7 @@ public class SaveController : MonoBehaviour {
     {
         get
         {
-            return (PlayerPrefs.HasKey(VIBRATE) ? PlayerPrefs.GetInt(VIBRATE) == 1 ? 1 : 0 : 1) == 1;
+            return !PlayerPrefs.HasKey(VIBRATE) || PlayerPrefs.GetInt(VIBRATE) == 1;
         }
         set
         {

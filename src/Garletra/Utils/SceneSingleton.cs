@@ -26,7 +26,7 @@ namespace Garletra.Utils
 
                     if (_instance == null)
                     {
-                        var singletonObjects = ((typeof(T)).ToString()).Split('.');
+                        var singletonObjects = typeof(T).ToString().Split('.');
                         // Uses only the last part of the full type name. For example,
                         // "Game.AudioManager" gives "AudioManager".
                         var scriptName = singletonObjects[singletonObjects.Length - 1];
