@@ -183,7 +183,7 @@ public class Player : MonoBehaviour
             Joystick.OnReleased += EnableListenersTutorial;
             // In the tutorial input turns on through whichever comes first, a release or the
             // joystick activating; both paths stop the other with StopAllCoroutines.
-            StartCoroutine(AddListenersOnJoystiveActive());
+            StartCoroutine(AddListenersOnJoystickActive());
             TutorialController.OnComplete += TutorialCompleted;
         }
     }
@@ -194,7 +194,7 @@ public class Player : MonoBehaviour
         StartCoroutine(ActivateJoystickWithDelay());
     }
 
-    System.Collections.IEnumerator AddListenersOnJoystiveActive()
+    System.Collections.IEnumerator AddListenersOnJoystickActive()
     {
         while (!Joystick.IsEnabled)
         {

@@ -274,7 +274,7 @@ public class SaveController : MonoBehaviour {
     /// <summary>
     /// Played keys are "characterPlayed_&lt;name&gt;", shared by characters and enemies.
     /// </summary>
-    static bool IsCharactedPlayed(string character)
+    static bool IsCharacterPlayed(string character)
     {
         return PlayerPrefs.HasKey(CHARACTER_PLAYED + character);
     }
@@ -287,7 +287,7 @@ public class SaveController : MonoBehaviour {
         int played = 0;
         foreach (string chr in characters)
         {
-            if (IsCharactedPlayed(chr))
+            if (IsCharacterPlayed(chr))
             {
                 played++;
             }
