@@ -397,12 +397,12 @@ public class GameController : MonoBehaviour {
 
         // Shares of tap and joystick time. E.g. 3 s tap and 9 s joystick give 0.25 and 0.75. If
         // both are 0 the float division gives NaN.
-        Parameter[] parameters2 = new Parameter[] {
+        Parameter[] inputParameters = new Parameter[] {
             new Parameter("tap", Player.TimeOnTap/(Player.TimeOnTap+Player.TimeOnJoystick)),
             new Parameter("joystick", Player.TimeOnJoystick/(Player.TimeOnTap+Player.TimeOnJoystick)),
         };
 
-        FirebaseAnalyticsHelper.EventCustom("input_type", parameters2);
+        FirebaseAnalyticsHelper.EventCustom("input_type", inputParameters);
     }
     public void PlayAgain()
     {
