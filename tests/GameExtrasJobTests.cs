@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class GameJobTests2
+public class GameExtrasJobTests
 {
     // Starts a round, drops an enemy on the player and waits for the menu.
     private static void GameOver()
